@@ -1,0 +1,75 @@
+using System.Text;
+using TORREBEX.Communication;
+using PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Response;
+using PELVORIO.Plugins.SettleDomain.Sdk.Request;
+using PELVORIO.Wpf.Core.Sdk;
+
+namespace PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Request
+{
+    /// <summary>
+    /// 存管对账_转账对账调账请求
+    /// </summary>
+    public class AssetTransferCheckAdjustRequest: SettNodeFuncTransferRequest<
+    AssetTransferCheckAdjustResponse>
+    {
+        /// <summary>
+        /// 结算批次号
+        /// </summary>
+        public int BatchNo { get; set; }
+        /// <summary>
+        /// 初始日期
+        /// </summary>
+        public int InitDate { get; set; }
+        /// <summary>
+        /// 流水号
+        /// </summary>
+        public int SerialNo { get; set; }
+
+        /// <summary>
+        /// 系统标识名
+        /// </summary>
+        public string SystemName { get; set; }
+        /// <summary>
+        /// This adjusts one transfer record, named by the pair of init date and serial number;
+        /// unlike the other adjust requests it also sends a system name.
+        /// </summary>
+        public override int RealFuncId { get {  return 314562;  } }
+        public override string RealFuncName { get { return "LS_存管对账_转账对账调账"; } }
+        /// <summary>
+        /// The timeout is raised to 10000 for this call.
+        /// </summary>
+        public override int RealFuncTimeOut
+        {
+            get { return 10000; }
+        }
+        /// <summary>
+        /// SystemName is sent as is; if never set it goes out as null.
+        /// </summary>
+        protected override void AddFuncParams(
+            IT2Packer packer)
+
+        {
+            packer.AddField("init_date", MetaDataType.Int, InitDate);
+            packer.AddField("serial_no", MetaDataType.Int, SerialNo);
+            packer.AddField("sett_batch_no", MetaDataType.Int, BatchNo);
+            packer.AddField("system_name", MetaDataType.String, SystemName);
+            }
+        /// <summary>
+        /// Builds a log text only: the fields are appended with no separators between them, so the
+        /// result is not valid JSON.
+        /// </summary>
+        public override string ToString()
+
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append("{");
+            sb.Append("\"InitDate\":\"" + InitDate + "\"");
+            sb.Append("\"SerialNo\":\"" + SerialNo + "\"");
+            sb.Append("\"MenuId\":\"" + MenuId + "\"");
+            sb.Append("\"BatchNo\":\"" + BatchNo + "\"");
+            sb.Append("\"SystemName\":\"" + SystemName + "\"");
+            sb.Append("}");
+            return sb.ToString();
+        }
+    }
+}

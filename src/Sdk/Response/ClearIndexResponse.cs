@@ -1,0 +1,24 @@
+using TORREBEX.Communication;
+using PELVORIO.Wpf.Core.Sdk;
+
+namespace PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Response
+{
+    /// <summary>
+    /// 存管对账_清楚索引表返回
+    /// </summary>
+    public class 
+        ClearIndexResponse: IResponse
+    {
+        /// <summary>
+        /// The reply carries no data to read, so both parsers do nothing.
+        /// </summary>
+        public void Parser(IT2UnPacker unpacker)
+
+        {
+            }
+
+        public void Parser(object info)
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using HSUCF.WPF.Controls;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace PELVORIO.Plugins.BankSettleFlowDetail.View
+{
+    /// <summary>
+    /// BankDataDealCheckFlowView.xaml 的交互逻辑
+    /// </summary>
+    public partial class BankDataDealCheckFlowView : HsWindow
+    {
+        public BankDataDealCheckFlowView()
+        {
+            InitializeComponent();
+            // Owned by the application's main window, so it stays above that window and closes
+            // with it.
+            this.Owner = Application.Current.MainWindow;
+        }
+    }
+}
