@@ -1,17 +1,10 @@
 using PELVORIO.Framework;
-using PELVORIO.Plugins.BankSettleFlowDetail.Command;
-using PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Command;
 using PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Request;
 using PELVORIO.Plugins.BankSettleFlowDetail.ViewModel;
 using PELVORIO.Plugins.SettleDomain;
-using PELVORIO.Plugins.SettleDomain.AgileExtension;
-using PELVORIO.Plugins.SettleDomain.Command;
-using PELVORIO.Plugins.SettleDomain.Flow;
 using PELVORIO.Plugins.SettleDomain.Interface;
 using PELVORIO.Plugins.SettleDomain.Model;
-using PELVORIO.Plugins.SettleDomain.Request;
 using PELVORIO.Plugins.SettleDomain.ViewModel;
-using PELVORIO.Wpf.Core.Command;
 using PELVORIO.Wpf.Core.Threading;
 using System.Collections.ObjectModel;
 

@@ -1,5 +1,4 @@
 using TORREBEX.Communication;
-using PELVORIO.Plugins.BankSettleFlowDetail.Listing.Model;
 using PELVORIO.Plugins.SettleDomain.Model;
 using PELVORIO.Plugins.SettleDomain.Sdk.Model;
 using System.Collections.Generic;

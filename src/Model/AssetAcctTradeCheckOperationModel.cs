@@ -1,4 +1,3 @@
-using PELVORIO.Plugins.BankSettleFlowDetail.Listing.Model;
 using PELVORIO.Plugins.SettleDomain.Model;
 using PELVORIO.Plugins.SettleDomain.Sdk.Model;
 using PELVORIO.Wpf.Core.Threading;

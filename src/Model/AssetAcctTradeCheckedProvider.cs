@@ -1,5 +1,4 @@
 using TORREBEX.Communication;
-using PELVORIO.Plugins.BankSettleFlowDetail.Listing.Model;
 using PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Model;
 using PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Request;
 using PELVORIO.Plugins.SettleDomain.Model;

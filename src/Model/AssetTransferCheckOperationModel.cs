@@ -10,7 +10,6 @@ using PELVORIO.Plugins.SettleDomain.Sdk.Model;
 using PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Model;
 using PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Request;
 using PELVORIO.Framework;
-using PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Commands;
 
 namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
 {

@@ -1,4 +1,4 @@
-using HSUCF.WPF.Controls;
+using TORREBEX.WPF.Controls;
 using System.Windows;
 using System.Windows.Controls;
 

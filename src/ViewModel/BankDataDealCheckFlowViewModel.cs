@@ -240,7 +240,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.ViewModel
             get
             {
                 // Returns a new command on every read of the property.
-                return new HSUCF.WPF.Core.RelayCommand(async () =>
+                return new TORREBEX.WPF.Core.RelayCommand(async () =>
                 {
                     RightCheckFlowModels = null;
                     CheckFlowModels = null;
