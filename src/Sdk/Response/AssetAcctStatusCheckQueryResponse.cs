@@ -33,8 +33,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Response
         /// </summary>
         public void Parser(IT2UnPacker unpacker)
         {
-            // PositionInt is not read here, yet the paging loop copies it from the last row as its
-            // cursor. This setup therefore relies on AssetAcctStatusInfo to supply that value.
+            // PositionInt is read too: the paging loop copies it from the last row as its cursor.
             AssetAcctStatusInfo assetAcctStatusInfo = new AssetAcctStatusInfo
             {
                 InitDate = unpacker.GetInt("init_date"),
@@ -49,7 +48,8 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Response
                 BkaccountRegflag = unpacker.GetChar("bkaccount_regflag"),
                 CorrectCode = unpacker.GetChar("correct_code"),
                 AdjustStatus = unpacker.GetChar("adjust_status"),
-                AdjustRemark = unpacker.GetStr("adjust_remark")
+                AdjustRemark = unpacker.GetStr("adjust_remark"),
+                PositionInt = unpacker.GetInt("position_int")
             };
             // Rows are kept in server order; the paging loop takes the last one as the resume
             // point.

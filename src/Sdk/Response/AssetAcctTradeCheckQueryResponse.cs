@@ -54,7 +54,8 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Response
                 ScSerialNo = unpacker.GetInt("sc_serial_no"),
                 CorrectCode = unpacker.GetChar("correct_code"),
                 AdjustStatus = unpacker.GetChar("adjust_status"),
-                AdjustRemark = unpacker.GetStr("adjust_remark")
+                AdjustRemark = unpacker.GetStr("adjust_remark"),
+                PositionInt = unpacker.GetInt("position_int")
             };
             // Order is preserved because the paging loop's cursor comes from the last appended
             // row.

@@ -58,6 +58,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Response
                 AdjustStatus = unpacker.GetChar("adjust_status"),
                 AdjustOccurBalance = unpacker.GetDouble("adjust_occur_balance"),
                 AdjustRemark = unpacker.GetStr("adjust_remark"),
+                PositionInt = unpacker.GetInt("position_int"),
             };
             AssetTransferList.Add(result);
             }

@@ -1,0 +1,34 @@
+using PELVORIO.Framework;
+using PELVORIO.NodeService;
+using PELVORIO.Plugins.BankSettleFlowDetail;
+using PELVORIO.Plugins.BankSettleFlowDetail.Sdk;
+using PELVORIO.Plugins.SettleDomain.Sdk.Model;
+using PELVORIO.Wpf.Core.Sdk;
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BankSettleFlowDetail.Tests
+{
+    /// <summary>
+    /// The client's setup as the plug-in meets it: ApiHandler over the node service, filled from nodes.json.
+    /// </summary>
+    internal static class Host
+    {
+        public static readonly SettlementNodeService Service = new SettlementNodeService();
+        public static readonly SettNode[] Nodes = { new SettNode { NodeId = 1 }, new SettNode { NodeId = 2 } };
+
+        static Host()
+        {
+            PelvorioContext.ApiHandler = new ApiHandler(Service);
+        }
+
+        public static CommandManager Reset()
+        {
+            Service.Load(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "nodes.json")));
+            return BankSettleFlowDetailContext.CommandManager;
+        }
+    }
+}
