@@ -234,6 +234,10 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
             : base(batch, step)
         {
         }
+        protected override SettleDomain.BusinControls.FlowPlugin CurrentFlowView
+        {
+            get { return new BankDataCheckFlowView(); }
+        }
         public ICommand AdjustCommand
         {
             get

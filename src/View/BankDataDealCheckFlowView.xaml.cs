@@ -16,5 +16,13 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.View
             // with it.
             this.Owner = Application.Current.MainWindow;
         }
+
+        /// <summary>
+        /// Continue closes the window with a true result; cancel closes it with false.
+        /// </summary>
+        private void Continue_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
     }
 }

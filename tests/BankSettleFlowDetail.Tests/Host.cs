@@ -1,7 +1,10 @@
 using PELVORIO.Framework;
 using PELVORIO.NodeService;
 using PELVORIO.Plugins.BankSettleFlowDetail;
+using PELVORIO.Plugins.BankSettleFlowDetail.Flow;
 using PELVORIO.Plugins.BankSettleFlowDetail.Sdk;
+using PELVORIO.Plugins.SettleDomain;
+using PELVORIO.Plugins.SettleDomain.Model;
 using PELVORIO.Plugins.SettleDomain.Sdk.Model;
 using PELVORIO.Wpf.Core.Sdk;
 using System;
@@ -29,6 +32,15 @@ namespace BankSettleFlowDetail.Tests
         {
             Service.Load(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "nodes.json")));
             return BankSettleFlowDetailContext.CommandManager;
+        }
+
+        /// <summary>
+        /// The flow the plug-in gives for a step of a new batch on both nodes.
+        /// </summary>
+        public static T Flow<T>(string stepId, Batch batch = null, params SubFlowInfo[] subFlows) where T : FlowModel
+        {
+            var step = new StepInfo { BusinFlowId = stepId, FlowName = stepId, MenuId = 7, SubFlows = new System.Collections.Generic.List<SubFlowInfo>(subFlows) };
+            return (T)Tools.CreateFlowEntry(typeof(BankDataDealFlow).Assembly).GetFlowModel(batch ?? new Batch(1, Nodes), step);
         }
     }
 }
