@@ -35,7 +35,7 @@ namespace BankSettleFlowDetail.Example
             {
                 var tabs = new TabControl();
                 app.MainWindow = new Window { Title = PelvorioContext.SystemName, Width = 1100, Height = 700, Content = tabs };
-                var batch = new Batch(1, new[] { new SettNode { NodeId = 1, NodeName = "节点一" }, new SettNode { NodeId = 2, NodeName = "节点二" } });
+                var batch = new Batch(1, new[] { new SettNode { NodeId = 1 }, new SettNode { NodeId = 2 } });
                 var entry = Tools.CreateFlowEntry(Assembly.Load("PELVORIO.Plugins.BankSettleFlowDetail"));
                 foreach (var step in Steps(Path.Combine(baseDir, "data")))
                 {

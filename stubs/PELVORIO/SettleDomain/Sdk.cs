@@ -6,7 +6,6 @@ namespace PELVORIO.Plugins.SettleDomain.Sdk.Model
     public class SettNode
     {
         public int NodeId { get; set; }
-        public string NodeName { get; set; }
     }
 
     /// <summary>
