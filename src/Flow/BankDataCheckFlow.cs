@@ -405,6 +405,8 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
                     }
                 }
             });
+            if (bFocuseInit)
+                SetCheckAccount();//保存查询条件
             if (taskResult !=null && taskResult.IsError)
             {
                 Tools.MessageBox(taskResult.ErrorInfo, MessageBoxEm.Error, MessageBoxButton.OK);
@@ -419,8 +421,8 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
             _queryEnum = QueryEnum.None;
         }
         /// <summary>
-        /// Query conditions are saved even when the query itself is skipped because another query
-        /// is running.
+        /// Refresh saves the query conditions once the button-started query has run. A click while
+        /// another query is running starts nothing and saves nothing.
         /// </summary>
         private void Query()
         {
@@ -430,7 +432,6 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
                 _queryEnum = QueryEnum.ButtonClick;
                 Refresh(CheckSelectedIndex,CurrentPageIndex);
             }
-            SetCheckAccount();//保存查询条件
         }
 
         /// <summary>

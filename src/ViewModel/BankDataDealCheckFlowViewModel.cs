@@ -34,6 +34,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.ViewModel
             CheckFlowModels = null;
             ErrorCheckFlowModels = null;
             IsShowErrorTab = false;
+            IsContinue = true;
             List<CheckDataDealModel> associationCheckDataDealModel = new List<CheckDataDealModel>();
             foreach (var item in checkFlowModels)
             {

@@ -38,7 +38,15 @@ namespace BankSettleFlowDetail.Tests
             var blocking = Assert.Single((IEnumerable<GroupItem<string, CheckModel>>)check.ErrorCheckFlowModels);
             Assert.Equal("建设银行【银行编号：02】【文件接口编号：1】", blocking.Key);
             Assert.Equal("B", Assert.Single(blocking.Items).SubFlowId);
+
+            // The user puts the file in place and refreshes: the same view model lets the step go on.
+            File.Copy(file, file + ".missing");
+            check.DealCheckInfo(flow.QueryCheckFlowResult("").Result);
+            Assert.Null(check.ErrorCheckFlowModels);
+            Assert.Equal(1, check.SelectIndex);
+            Assert.True(check.IsContinue);
             File.Delete(file);
+            File.Delete(file + ".missing");
         }
 
         [Fact]
