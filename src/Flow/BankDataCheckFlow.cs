@@ -310,7 +310,8 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
         }
         /// <summary>
         /// Runs the query for the current tab off the UI thread. The tab and page are passed in and
-        /// not read from properties, because the user may switch tabs while the query runs.
+        /// not read from properties, because the user may switch tabs while the query runs; that
+        /// tab is loaded once the query ends.
         /// </summary>
         public async void Refresh(int tabIndex, int pageIndex)
         {
@@ -416,9 +417,12 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
             // trigger a second load.
             CurrentPageIndex = resultpageIndex;
             this.IsActive = false;
-            // This reset must stay last. Moving it above the page index write would cause a reload
+            // This reset must stay after the page index write. Moving it above would cause a reload
             // loop.
             _queryEnum = QueryEnum.None;
+            // A tab chosen while this query ran was not loaded then: load it now.
+            if (tabIndex != CheckSelectedIndex)
+                SelectedIndexChange(CheckSelectedIndex);
         }
         /// <summary>
         /// Refresh saves the query conditions once the button-started query has run. A click while
@@ -581,7 +585,18 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
                         findItem.OutDiff = findItem.BkOutBalance - findItem.ScOutBalance;
                     }
                     else
-                        result.Add(item);
+                        result.Add(new AssetAcctDetailCheckModel()
+                        {
+                            SettId = item.SettId,
+                            BankNo = item.BankNo,
+                            MoneyType = item.MoneyType,
+                            BkInBalance = item.BkInBalance,
+                            ScInBalance = item.ScInBalance,
+                            InDiff = item.InDiff,
+                            BkOutBalance = item.BkOutBalance,
+                            ScOutBalance = item.ScOutBalance,
+                            OutDiff = item.OutDiff
+                        });
                 }
             }
             return result;

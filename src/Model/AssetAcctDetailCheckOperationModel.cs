@@ -48,11 +48,11 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
             };
             bool proved = provider.IsSourceChanged();
 
-            // A forced reload or changed source data resets to the first page; on a forced reload
-            // IsInit is cleared so the index is rebuilt below.
+            // A forced reload or changed source data clears IsInit, so the index is rebuilt below,
+            // and resets to the first page.
             if (bFocuseInit || proved)
             {
-                provider.IsInit = !bFocuseInit;
+                provider.IsInit = false;
                 this.CurrentPageIndex = 1;
             }
             // Builds the index only when the provider is not already marked initialized.

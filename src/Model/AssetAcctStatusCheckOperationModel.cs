@@ -13,9 +13,9 @@ using PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Model;
 namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
 {
     /// <summary>
-    /// Pages account-status reconciliation records across settlement nodes, filters by bank,
-    /// adjustment status and reconciliation result, and restores that filter from a saved
-    /// condition.
+    /// Pages account-status reconciliation records across settlement nodes, filters by bank, fund
+    /// account, adjustment status and reconciliation result, and restores the bank, status and
+    /// result filter from a saved condition.
     /// </summary>
     public class AssetAcctStatusCheckOperationModel : CheckOperationPaginationBase<AssetAcctStatusCheckModel, AssetAcctStatusCheckCondition>
     {
@@ -104,6 +104,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
             provider = new AssetAcctStatusCheckedProvider(this.MenuId, nodes);
             provider.PageSize = this.PageSize;
             provider.EnBankNo = this._enBankNo;
+            provider.FundAccount = this.FundAccount;
             // Both "nothing selected" and the '!' sentinel written by SaveQueryCondition become a
             // space, so the provider sees one "no filter" value.
             provider.AdjustStatus = this.AdjustStatus == null || this.AdjustStatus.Key == '!' ? ' ': this.AdjustStatus.Key;
@@ -115,10 +116,9 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
             bool bInitComm = bFocuseInit || bModifySource;
             if (bInitComm)
             {
-                // On a forced refresh IsInit is false, so Initialized runs; on a source change
-                // alone it is true and initialization is skipped. Either way paging restarts at
-                // page 1.
-                provider.IsInit = !bFocuseInit;
+                // On a forced refresh or a source change IsInit is false, so Initialized runs.
+                // Either way paging restarts at page 1.
+                provider.IsInit = false;
                 this.CurrentPageIndex = 1;
             }
 

@@ -81,9 +81,9 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
             bool bInitComm = bFocuseInit || bModifySource;
             if (bInitComm)
             {
-                // A forced refresh clears IsInit so the index is rebuilt; a source change alone
-                // keeps it. Both restart at page 1.
-                provider.IsInit = !bFocuseInit;
+                // A forced refresh or a source change clears IsInit so the index is rebuilt. Both
+                // restart at page 1.
+                provider.IsInit = false;
                 this.CurrentPageIndex = 1;
             }
 

@@ -30,7 +30,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
                 TransType = unpacker.GetStr("trans_type"),
                 BkTransType = unpacker.GetStr("bk_trans_type"),
                 BkBkSerialNo = unpacker.GetStr("bk_bk_serial_no"),
-                BkScSerialNo = unpacker.GetChar("bk_sc_serial_no"),
+                BkScSerialNo = unpacker.GetInt("bk_sc_serial_no"),
                 SourceFlag = unpacker.GetChar("source_flag"),
                 BkSerialNo = unpacker.GetStr("bk_serial_no"),
                 ScSerialNo = unpacker.GetInt("sc_serial_no"),

@@ -106,10 +106,9 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
             provider.CorrectCode = CorrectCode == null || CorrectCode.Key == '!' ? ' ' : CorrectCode.Key;
             provider.FundAccount = FundAccount;
             bool bSourceChanged = provider.IsSourceChanged();
-            // A forced reload sets IsInit to false so Initialized runs below. A source change
-            // without force marks the provider as initialized and skips it. Either way paging
-            // restarts at the first page.
-            if (bFocuseInit || bSourceChanged) { provider.IsInit = !bFocuseInit; this.CurrentPageIndex = 1; }
+            // A forced reload or a source change sets IsInit to false so Initialized runs below.
+            // Either way paging restarts at the first page.
+            if (bFocuseInit || bSourceChanged) { provider.IsInit = false; this.CurrentPageIndex = 1; }
             if (!provider.IsInit) provider.Initialized();
 
             // CurrentPageIndex is 1-based and the provider takes a 0-based index, so page 3 is

@@ -257,8 +257,9 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.ViewModel
                     }
                     else
                     {
-                        // An empty or null result leaves the lists cleared and skips regrouping.
-                        if (checkResult.Result?.Count > 0)
+                        // An empty result still goes through DealCheckInfo, so the blocking tab of an
+                        // earlier result is cleared too.
+                        if (checkResult.Result != null)
                         {
                             DealCheckInfo(checkResult.Result);
                         }

@@ -41,7 +41,7 @@ namespace BankSettleFlowDetail.Tests
 
             var trades = Run(commands.AssetAcctTradeCheckQueryCommand, new AssetAcctTradeCheckQueryRequest { TargetSystemId = 1, CorrectCode = 'S', AdjustStatus = '0', RequestNum = 1 });
             Assert.Equal(new[] { 1, 3 }, trades.Result.Select(r => r.SerialNo));
-            Assert.Equal('1', trades.Result[0].SourceFlag);
+            Assert.Equal(('1', 31), (trades.Result[0].SourceFlag, trades.Result[0].BkScSerialNo));
         }
 
         [Fact]

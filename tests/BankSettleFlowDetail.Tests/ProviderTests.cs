@@ -25,7 +25,7 @@ namespace BankSettleFlowDetail.Tests
             bool changed = provider.IsSourceChanged();
             if (forced || changed)
             {
-                provider.IsInit = !forced;
+                provider.IsInit = false;
             }
             if (!provider.IsInit)
             {
@@ -110,7 +110,7 @@ namespace BankSettleFlowDetail.Tests
             Assert.Equal(('0', '1', "1001"), (statuses[0].info.BkBkaccountRegflag, statuses[0].info.BkaccountRegflag, statuses[0].info.FundAccount));
 
             var trades = Query(new AssetAcctTradeCheckedProvider(MenuId, Host.Nodes) { PageSize = 10, EnBankNo = "", AdjustStatus = ' ', CorrectCode = 'B' }, true, 0).Result;
-            Assert.Equal(("BB2", '2', '2', 22), (trades[0].info.BkBkSerialNo, trades[0].info.BkScSerialNo, trades[0].info.SourceFlag, trades[0].info.ScSerialNo));
+            Assert.Equal(("BB2", 32, '2', 22), (trades[0].info.BkBkSerialNo, trades[0].info.BkScSerialNo, trades[0].info.SourceFlag, trades[0].info.ScSerialNo));
 
             var balances = Query(new AssetAcctDetailCheckedProvider(MenuId, Host.Nodes) { PageSize = 10, EnBankNo = "01," }, true, 0).Result;
             Assert.Equal(new[] { 1, 2 }, balances.Select(b => b.NodeId));

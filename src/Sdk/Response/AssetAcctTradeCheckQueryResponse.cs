@@ -32,9 +32,8 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Response
         /// </summary>
         public void Parser(IT2UnPacker unpacker)
         {
-            // Field types follow the unpacker getters: bk_sc_serial_no is read with GetChar, while
-            // sc_serial_no is read with GetInt. Changing a getter changes the property type it
-            // must match.
+            // Field types follow the unpacker getters: both bk_sc_serial_no and sc_serial_no are
+            // read with GetInt. Changing a getter changes the property type it must match.
             AssetAcctTradeInfo assetAcctTradeInfo = new AssetAcctTradeInfo
             {
                 InitDate = unpacker.GetInt("init_date"),
@@ -48,7 +47,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Sdk.Response
                 TransType = unpacker.GetStr("trans_type"),
                 BkTransType = unpacker.GetStr("bk_trans_type"),
                 BkBkSerialNo = unpacker.GetStr("bk_bk_serial_no"),
-                BkScSerialNo = unpacker.GetChar("bk_sc_serial_no"),
+                BkScSerialNo = unpacker.GetInt("bk_sc_serial_no"),
                 SourceFlag = unpacker.GetChar("source_flag"),
                 BkSerialNo = unpacker.GetStr("bk_serial_no"),
                 ScSerialNo = unpacker.GetInt("sc_serial_no"),
