@@ -35,7 +35,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.ViewModel
             ErrorCheckFlowModels = null;
             IsShowErrorTab = false;
             IsContinue = true;
-            List<CheckDataDealModel> associationCheckDataDealModel = new List<CheckDataDealModel>();
+            List<CheckDataDealModel> checkDataDealModels = new List<CheckDataDealModel>();
             foreach (var item in checkFlowModels)
             {
                 CheckDataDealModel m = new CheckDataDealModel()
@@ -49,47 +49,47 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.ViewModel
                     ParamDataObject = string.IsNullOrWhiteSpace(item.ParamData) || !item.ParamData.Contains("FileExist") ? null : item.ParamData.JsonToObject<BankDataDealCheckParamData>(),
                     CheckConfig = item.CheckConfig,
                 };
-                associationCheckDataDealModel.Add(m);
+                checkDataDealModels.Add(m);
             }
             // Splits the results in two. True holds items whose file exists and has no error;
             // these fill RightCheckFlowModels. False holds everything else.
-            foreach (var fileExit in associationCheckDataDealModel?.GroupBy(c => c.ParamDataObject != null && c.ParamDataObject.FileExist && !c.ParamDataObject.IsError))
+            foreach (var fileExistGroup in checkDataDealModels?.GroupBy(c => c.ParamDataObject != null && c.ParamDataObject.FileExist && !c.ParamDataObject.IsError))
             {
-                List<GroupItem<string, CheckDataDealModel>> first = new List<GroupItem<string, CheckDataDealModel>>();
+                List<GroupItem<string, CheckDataDealModel>> groupItems = new List<GroupItem<string, CheckDataDealModel>>();
                 ObservableCollection<CheckDataDealModel> eachFileExistData;
-                List<GroupItem<string, CheckDataDealModel>> third = new List<GroupItem<string, CheckDataDealModel>>();
+                List<GroupItem<string, CheckDataDealModel>> errorGroupItems = new List<GroupItem<string, CheckDataDealModel>>();
                 // Stays null in the passing group, so no blocking items are ever collected there.
-                ObservableCollection<CheckDataDealModel> second = null;
+                ObservableCollection<CheckDataDealModel> errorItems = null;
                 // Groups by bank, interface and result code, so one bank can produce several
                 // groups. Groups without a bank number sort under "!".
-                foreach (var item in fileExit.GroupBy(i => new { i.ParamDataObject?.BankNo, i.ParamDataObject?.BankName, i.ParamDataObject?.InterfaceNo, i.CheckResultCode }).OrderBy(i =>
+                foreach (var item in fileExistGroup.GroupBy(i => new { i.ParamDataObject?.BankNo, i.ParamDataObject?.BankName, i.ParamDataObject?.InterfaceNo, i.CheckResultCode }).OrderBy(i =>
                 {
                     return i.Key.BankNo ?? "!";
                 }))
                 {
-                    string clearType;
-                    if (fileExit.Key)
+                    string groupCaption;
+                    if (fileExistGroup.Key)
                         eachFileExistData = new ObservableCollection<CheckDataDealModel>(item);
                     else
                     {
                         eachFileExistData = new ObservableCollection<CheckDataDealModel>();
-                        second = new ObservableCollection<CheckDataDealModel>();
-                        foreach (var grade in item)
+                        errorItems = new ObservableCollection<CheckDataDealModel>();
+                        foreach (var checkModel in item)
                         {
-                            if (grade.ParamDataObject != null && grade.ParamDataObject.FileExist)
+                            if (checkModel.ParamDataObject != null && checkModel.ParamDataObject.FileExist)
                             {
-                                eachFileExistData.Add(grade);
+                                eachFileExistData.Add(checkModel);
                             }
                             else
                             {
                                 // Missing-file items are inserted at the front, so they are listed
                                 // before existing files within a group. Repeated inserts reverse
                                 // their original order.
-                                eachFileExistData.Insert(0, grade);
+                                eachFileExistData.Insert(0, checkModel);
                                 // Only items that IsNotIgnore accepts reach the blocking tab.
-                                if (grade.IsNotIgnore)
+                                if (checkModel.IsNotIgnore)
                                 {
-                                    second.Insert(0, grade);
+                                    errorItems.Insert(0, checkModel);
                                 }
                             }
                         }
@@ -100,67 +100,67 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.ViewModel
                     {
                         if (item.Key.CheckResultCode == -212)
                         {
-                            clearType = "清算检查配置信息";
+                            groupCaption = "清算检查配置信息";
                         }
                         else
                         {
-                            clearType = "其它检查信息";
+                            groupCaption = "其它检查信息";
                         }
                     }
                     else
                     {
                         if (string.IsNullOrWhiteSpace(item.Key.BankName))
                         {
-                            clearType = "其他银行转入文件";
+                            groupCaption = "其他银行转入文件";
                         }
                         else
                         {
                             // Example caption for bank "X", number "01", interface 3:
                             // X【银行编号：01】【文件接口编号：3】.
-                            clearType = $"{item.Key.BankName}【银行编号：{item.Key.BankNo}】【文件接口编号：{item.Key.InterfaceNo}】";
+                            groupCaption = $"{item.Key.BankName}【银行编号：{item.Key.BankNo}】【文件接口编号：{item.Key.InterfaceNo}】";
                         }
                     }
-                    var groupItem = new GroupItem<string, CheckDataDealModel>(clearType, eachFileExistData);
+                    var groupItem = new GroupItem<string, CheckDataDealModel>(groupCaption, eachFileExistData);
                     groupItem.IsExpanded = true;
                     if (string.IsNullOrWhiteSpace(item.Key.BankNo))
                     {
                         // Groups without a bank number are always moved to the top, whatever the
                         // sort order gave.
-                        first.Insert(0, groupItem);
+                        groupItems.Insert(0, groupItem);
                     }
                     else
                     {
-                        first.Add(groupItem);
+                        groupItems.Add(groupItem);
                     }
 
                     // A blocking group is created only when the bank group holds at least one
                     // blocking item. It uses the same caption as the full group.
-                    if (second?.Count > 0)
+                    if (errorItems?.Count > 0)
                     {
-                        groupItem = new GroupItem<string, CheckDataDealModel>(clearType, second);
+                        groupItem = new GroupItem<string, CheckDataDealModel>(groupCaption, errorItems);
                         groupItem.IsExpanded = true;
 
                         if (string.IsNullOrWhiteSpace(item.Key.BankNo))
                         {
-                            third.Insert(0, groupItem);
+                            errorGroupItems.Insert(0, groupItem);
                         }
                         else
                         {
-                            third.Add(groupItem);
+                            errorGroupItems.Add(groupItem);
                         }
                     }
                 }
 
-                if (fileExit.Key)
+                if (fileExistGroup.Key)
                 {
-                    RightCheckFlowModels = first;
+                    RightCheckFlowModels = groupItems;
                 }
                 else
                 {
-                    CheckFlowModels = first;
-                    if (third.Count > 0)
+                    CheckFlowModels = groupItems;
+                    if (errorGroupItems.Count > 0)
                     {
-                        ErrorCheckFlowModels = third;
+                        ErrorCheckFlowModels = errorGroupItems;
                         IsShowErrorTab = true;
                         // Any blocking item stops the batch from continuing.
                         IsContinue = false;
