@@ -317,9 +317,9 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
         {
             // Only a click on the query button passes true to the model's Query. Page and tab
             // changes pass false.
-            bool bFocuseInit = false;
+            bool bForceInit = false;
             if (_queryEnum == QueryEnum.ButtonClick)
-                bFocuseInit = true;
+                bForceInit = true;
             this.IsActive = true;
             DataSource = null;
             ITaskResult taskResult = null;
@@ -343,7 +343,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
                         AssetTransferCheckOperation.CurrentPageIndex = pageIndex;
                         // A PageSize of 0 falls back to 100 rows per page.
                         AssetTransferCheckOperation.PageSize = PageSize == 0 ? 100 : PageSize;
-                        taskResult = AssetTransferCheckOperation.Query(bFocuseInit);
+                        taskResult = AssetTransferCheckOperation.Query(bForceInit);
                         DataSource = AssetTransferCheckOperation.DataSource;
                         MaxRecordCount = AssetTransferCheckOperation.MaxRecordCount;
                         resultpageIndex = AssetTransferCheckOperation.CurrentPageIndex;
@@ -364,7 +364,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
                         CheckAppendColumns = AssetAcctTradeCheckOperation?.FieldColumns;
                         AssetAcctTradeCheckOperation.CurrentPageIndex = pageIndex;
                         AssetAcctTradeCheckOperation.PageSize = PageSize == 0 ? 100 : PageSize;
-                        taskResult = AssetAcctTradeCheckOperation.Query(bFocuseInit);
+                        taskResult = AssetAcctTradeCheckOperation.Query(bForceInit);
                         DataSource = AssetAcctTradeCheckOperation.DataSource;
                         MaxRecordCount = AssetAcctTradeCheckOperation.MaxRecordCount;
                         resultpageIndex = AssetAcctTradeCheckOperation.CurrentPageIndex;
@@ -385,7 +385,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
                         CheckAppendColumns = AssetAcctStatusCheckOperation?.FieldColumns;
                         AssetAcctStatusCheckOperation.CurrentPageIndex = pageIndex;
                         AssetAcctStatusCheckOperation.PageSize = PageSize == 0 ? 100 : PageSize;
-                        taskResult = AssetAcctStatusCheckOperation.Query(bFocuseInit);
+                        taskResult = AssetAcctStatusCheckOperation.Query(bForceInit);
                         DataSource = AssetAcctStatusCheckOperation.DataSource;
                         MaxRecordCount = AssetAcctStatusCheckOperation.MaxRecordCount;
                         resultpageIndex = AssetAcctStatusCheckOperation.CurrentPageIndex;
@@ -399,14 +399,14 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
                         CheckAppendColumns = AssetAcctDetailCheckOperation?.FieldColumns;
                         AssetAcctDetailCheckOperation.CurrentPageIndex = pageIndex;
                         AssetAcctDetailCheckOperation.PageSize = PageSize == 0 ? 100 : PageSize;
-                        taskResult = AssetAcctDetailCheckOperation.Query(bFocuseInit);
+                        taskResult = AssetAcctDetailCheckOperation.Query(bForceInit);
                         DataSource = AssetAcctDetailCheckOperation.DataSource;
                         MaxRecordCount = AssetAcctDetailCheckOperation.MaxRecordCount;
                         resultpageIndex = AssetAcctDetailCheckOperation.CurrentPageIndex;
                     }
                 }
             });
-            if (bFocuseInit)
+            if (bForceInit)
                 SetCheckAccount();//保存查询条件
             if (taskResult !=null && taskResult.IsError)
             {

@@ -35,7 +35,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
         }
         public int BatchNo { get; set; }
 
-        public override PELVORIO.Plugins.SettleDomain.Model.ITaskResult<List<AssetAcctDetailCheckModel>> GetPaginationDatas(bool bFocuseInit, IReadOnlyList<PELVORIO.Plugins.SettleDomain.Sdk.Model.SettNode> nodes)
+        public override PELVORIO.Plugins.SettleDomain.Model.ITaskResult<List<AssetAcctDetailCheckModel>> GetPaginationDatas(bool bForceInit, IReadOnlyList<PELVORIO.Plugins.SettleDomain.Sdk.Model.SettNode> nodes)
         {
             var result = new TaskResult<List<AssetAcctDetailCheckModel>>();
 
@@ -46,11 +46,11 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
                 PageSize = this.PageSize,
                 EnBankNo = this._enBankNo,
             };
-            bool proved = provider.IsSourceChanged();
+            bool bSourceChanged = provider.IsSourceChanged();
 
             // A forced reload or changed source data clears IsInit, so the index is rebuilt below,
             // and resets to the first page.
-            if (bFocuseInit || proved)
+            if (bForceInit || bSourceChanged)
             {
                 provider.IsInit = false;
                 this.CurrentPageIndex = 1;

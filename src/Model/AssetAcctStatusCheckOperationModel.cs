@@ -97,7 +97,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
         /// A new provider is built on every call, so the filter values and source check below
         /// always reflect the current selection.
         /// </summary>
-        public override ITaskResult<List<AssetAcctStatusCheckModel>> GetPaginationDatas(bool bFocuseInit, IReadOnlyList<SettNode> nodes)
+        public override ITaskResult<List<AssetAcctStatusCheckModel>> GetPaginationDatas(bool bForceInit, IReadOnlyList<SettNode> nodes)
         {
             ITaskResult<List<AssetAcctStatusCheckModel>> tresult = new TaskResult<List<AssetAcctStatusCheckModel>>();
 
@@ -113,8 +113,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
             // rebuilt.
             bool bModifySource = provider.IsSourceChanged();
 
-            bool bInitComm = bFocuseInit || bModifySource;
-            if (bInitComm)
+            if (bForceInit || bModifySource)
             {
                 // On a forced refresh or a source change IsInit is false, so Initialized runs.
                 // Either way paging restarts at page 1.

@@ -65,7 +65,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
             }
         }
 
-        public override ITaskResult<List<AssetAcctTradeCheckModel>> GetPaginationDatas(bool bFocuseInit, IReadOnlyList<SettNode> nodes)
+        public override ITaskResult<List<AssetAcctTradeCheckModel>> GetPaginationDatas(bool bForceInit, IReadOnlyList<SettNode> nodes)
         {
             ITaskResult<List<AssetAcctTradeCheckModel>> tresult = new TaskResult<List<AssetAcctTradeCheckModel>>();
 
@@ -78,8 +78,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
             provider.CorrectCode = this.CorrectCode == null || this.CorrectCode.Key == '!' ? ' ': this.CorrectCode.Key;
             bool bModifySource = provider.IsSourceChanged();
 
-            bool bInitComm = bFocuseInit || bModifySource;
-            if (bInitComm)
+            if (bForceInit || bModifySource)
             {
                 // A forced refresh or a source change clears IsInit so the index is rebuilt. Both
                 // restart at page 1.

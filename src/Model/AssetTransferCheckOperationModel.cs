@@ -91,7 +91,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
 
         #endregion
 
-        public override ITaskResult<List<AssetTransferCheckModel>> GetPaginationDatas(bool bFocuseInit, IReadOnlyList<SettNode> nodes)
+        public override ITaskResult<List<AssetTransferCheckModel>> GetPaginationDatas(bool bForceInit, IReadOnlyList<SettNode> nodes)
         {
             ITaskResult<List<AssetTransferCheckModel>> result = new TaskResult<List<AssetTransferCheckModel>>();
             // A new provider is built for every query and kept in the field so that Dispose
@@ -108,7 +108,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
             bool bSourceChanged = provider.IsSourceChanged();
             // A forced reload or a source change sets IsInit to false so Initialized runs below.
             // Either way paging restarts at the first page.
-            if (bFocuseInit || bSourceChanged) { provider.IsInit = false; this.CurrentPageIndex = 1; }
+            if (bForceInit || bSourceChanged) { provider.IsInit = false; this.CurrentPageIndex = 1; }
             if (!provider.IsInit) provider.Initialized();
 
             // CurrentPageIndex is 1-based and the provider takes a 0-based index, so page 3 is

@@ -127,13 +127,13 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
         /// override must not rely on PageSize or CurrentPageIndex. The default is page 0 with 10
         /// rows per page.
         /// </summary>
-        public CheckOperationPaginationBase(Z Condiction)
+        public CheckOperationPaginationBase(Z condition)
         {
             DataSource = new List<T>();
-            condition = Condiction;
+            this.condition = condition;
 
             FieldColumns = SettleDomain.Tools.GetFieldColumn<T>();
-            SetQueryCondition(Condiction);
+            SetQueryCondition(condition);
 
             CurrentPageIndex = 0;
             PageSize = 10;
@@ -163,9 +163,9 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
         /// <summary>
         /// 查询
         /// </summary>
-        /// <param name="bFocuseInit">强制初始化对账节点交易明细</param>
+        /// <param name="bForceInit">强制初始化对账节点交易明细</param>
         /// <returns></returns>
-        public ITaskResult Query(bool bFocuseInit)
+        public ITaskResult Query(bool bForceInit)
         {
             ITaskResult result = new TaskResult();
             QueryBegin();
@@ -176,7 +176,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
             // A forced init takes the bank filter from the current selection before the query and
             // saves the conditions after it. Paging through existing results keeps both as they
             // are.
-            if (bFocuseInit)
+            if (bForceInit)
             {
                 SetBanks();
             }
@@ -189,7 +189,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
                 return result;
             }
 
-            var task = GetPaginationDatas(bFocuseInit, settNodes);
+            var task = GetPaginationDatas(bForceInit, settNodes);
 
             result.IsError = task.IsError;
             result.ErrorInfo = task.ErrorInfo;
@@ -204,7 +204,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
             }
 
             // The conditions are saved even when the fetch reported an error.
-            if (bFocuseInit)
+            if (bForceInit)
             {
                 SaveQueryCondition(condition);
             }
@@ -296,7 +296,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
         /// 查询
         /// </summary>
         /// <returns></returns>
-        public abstract ITaskResult<List<T>> GetPaginationDatas(bool bFocuseInit, IReadOnlyList<SettNode> settNodes);
+        public abstract ITaskResult<List<T>> GetPaginationDatas(bool bForceInit, IReadOnlyList<SettNode> settNodes);
 
         /// <summary>
         /// 查询前调界面函数
