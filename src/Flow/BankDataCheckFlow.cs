@@ -254,7 +254,7 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
         }
         public ICommand SelAllCommand
         {
-            get { return new RelayCommand<bool>(isChecked => { if (DataSource != null) { foreach (var item in DataSource)  if (item is  CheckedModel) (item as CheckedModel).IsChecked = isChecked; }}); }
+            get { return new RelayCommand<bool>(isChecked => { if (DataSource != null) { foreach (var item in DataSource)  if (item is CheckedModel model) model.IsChecked = isChecked; }}); }
         }
 
         /// <summary>
@@ -525,14 +525,10 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
                     MenuId = this.MenuId
                 };
             //绑定所选择的银行账号
-            var checkedBankList = AssetTransferCheckOperation.GetBankCondition();
-            AssetTransferCheckOperation.CheckedBankList = new ObservableCollection<KeyValue<string, string>>(checkedBankList);
-            var checkedBankList1 = AssetAcctStatusCheckOperation.GetBankCondition();
-            AssetAcctStatusCheckOperation.CheckedBankList = new ObservableCollection<KeyValue<string, string>>(checkedBankList1);
-            var checkedBankList2 = AssetAcctTradeCheckOperation.GetBankCondition();
-            AssetAcctTradeCheckOperation.CheckedBankList = new ObservableCollection<KeyValue<string, string>>(checkedBankList2);
-            var checkedBankList3 = AssetAcctDetailCheckOperation.GetBankCondition();
-            AssetAcctDetailCheckOperation.CheckedBankList = new ObservableCollection<KeyValue<string, string>>(checkedBankList3);
+            AssetTransferCheckOperation.CheckedBankList = new ObservableCollection<KeyValue<string, string>>(AssetTransferCheckOperation.GetBankCondition());
+            AssetAcctStatusCheckOperation.CheckedBankList = new ObservableCollection<KeyValue<string, string>>(AssetAcctStatusCheckOperation.GetBankCondition());
+            AssetAcctTradeCheckOperation.CheckedBankList = new ObservableCollection<KeyValue<string, string>>(AssetAcctTradeCheckOperation.GetBankCondition());
+            AssetAcctDetailCheckOperation.CheckedBankList = new ObservableCollection<KeyValue<string, string>>(AssetAcctDetailCheckOperation.GetBankCondition());
         }
         private void SetCheckAccount()
         {
@@ -610,8 +606,8 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
             ITaskResult taskResult = new TaskResult() { };
             // Only the first available node is queried. If there are no nodes, an empty, non-error
             // result comes back and BankList is left as it was.
-            var GetAllFlows = this.SettNodeService.GetFlowAvailableNodes(this);
-            var node = GetAllFlows?.FirstOrDefault();
+            var availableNodes = this.SettNodeService.GetFlowAvailableNodes(this);
+            var node = availableNodes?.FirstOrDefault();
             if (node != null)
             {
                 BankSettleFlowDetailContext.CommandManager.BankArgQueryCommand.ExecuteSync(new BankArgQueryRequest() { TargetSystemId = node.NodeId , MenuId = MenuId }, wr =>
@@ -659,28 +655,28 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
             if (index != -1 && _queryEnum == QueryEnum.None)
             {
                 _queryEnum = QueryEnum.TabIndexChanged;
-                int _pageIndex = 0;
+                int pageIndex = 0;
                 if (index == 0)
                 {
-                    _pageIndex = AssetTransferCheckOperation.CurrentPageIndex;
+                    pageIndex = AssetTransferCheckOperation.CurrentPageIndex;
                     MaxRecordCount = AssetTransferCheckOperation.MaxRecordCount;
                 }
                 else if (index == 1)
                 {
-                    _pageIndex = AssetAcctTradeCheckOperation.CurrentPageIndex;
+                    pageIndex = AssetAcctTradeCheckOperation.CurrentPageIndex;
                     MaxRecordCount = AssetAcctTradeCheckOperation.MaxRecordCount;
                 }
                 else if (index == 2)
                 {
-                    _pageIndex = AssetAcctStatusCheckOperation.CurrentPageIndex;
+                    pageIndex = AssetAcctStatusCheckOperation.CurrentPageIndex;
                     MaxRecordCount = AssetAcctStatusCheckOperation.MaxRecordCount;
                 }
                 else
                 {
-                    _pageIndex = AssetAcctDetailCheckOperation.CurrentPageIndex;
+                    pageIndex = AssetAcctDetailCheckOperation.CurrentPageIndex;
                     MaxRecordCount = AssetAcctDetailCheckOperation.MaxRecordCount;
                 }
-                Refresh(CheckSelectedIndex , _pageIndex);
+                Refresh(CheckSelectedIndex , pageIndex);
             }
         }
         /// <summary>
