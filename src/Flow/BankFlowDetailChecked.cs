@@ -79,11 +79,10 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
         {
             // With a remembered selection, the checkboxes are rebuilt from it: all cleared, then
             // only ids still present in SubFlows are checked. Ids no longer present are ignored.
-            dynamic ss = this.selectedSubFlowId;
-            if (ss != null && this.SubFlows != null)
+            if (this.selectedSubFlowId != null && this.SubFlows != null)
             {
                 foreach (SubFlowModel m1 in this.SubFlows.Values) { m1.IsChecked = false; }
-                foreach (dynamic m in ss) { if (this.SubFlows.TryGetValue(m, out SubFlowModel s1)) { s1.IsChecked = true; } }
+                foreach (dynamic m in this.selectedSubFlowId) { if (this.SubFlows.TryGetValue(m, out SubFlowModel s1)) { s1.IsChecked = true; } }
             }
             else { this.IsHeaderChecked = true; }
             return base.OpenPlugin(out tasks, out taskCallBack);
@@ -191,13 +190,13 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
                 {
                     m.IsChecked = false;
                 }
-                dynamic ddd = data;
-                if (ddd.StartInfo is IDictionary<string, object> info && info.ContainsKey("SelectedSubFlowId"))
+                dynamic startData = data;
+                if (startData.StartInfo is IDictionary<string, object> info && info.ContainsKey("SelectedSubFlowId"))
                 {
-                    ddd = info;
+                    startData = info;
                     // Here the ids arrive as one comma-separated string, e.g. "A,B" checks
                     // sub-steps A and B; blank text leaves every sub-step unchecked.
-                    string s = (string)ddd.SelectedSubFlowId;
+                    string s = (string)startData.SelectedSubFlowId;
                     if (!string.IsNullOrWhiteSpace(s))
                     {
                         // Ids are used exactly as split, without trimming, so "A, B" would look up
@@ -275,14 +274,14 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Flow
             // Recomputes the header from the sub-steps: true only when there is at least one
             // sub-step and none is unchecked. An empty or null SubFlows gives false.
             if (this.isAllChanging) return; //说明是全选按钮触发改变的
-            var c = this.SubFlows?.Values.Count() > 0
+            var allChecked = this.SubFlows?.Values.Count() > 0
                 && this.SubFlows.Values.FirstOrDefault(s => !s.IsChecked) == null;   //首先判断控件子流程是否全选
-            if (this.IsHeaderChecked != c)
+            if (this.IsHeaderChecked != allChecked)
             {
                 // The header must change to match a single click without re-applying its value to
                 // all sub-steps, which would undo the other users' choices.
                 this.isAllowAllChange = false;
-                this.IsHeaderChecked = c;
+                this.IsHeaderChecked = allChecked;
             }
         }
 
