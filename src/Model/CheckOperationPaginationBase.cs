@@ -232,14 +232,14 @@ namespace PELVORIO.Plugins.BankSettleFlowDetail.Model
                 {
                     // The query is deferred, so it is evaluated twice, once by Count and once by
                     // foreach, against the live check boxes.
-                    var tempArray = DataSource.OfType<ICheckAdjust>().AsParallel().Where(i => i.IsChecked);  //勾选的记录
-                    if (tempArray?.Count() > 0)
+                    var checkedRows = DataSource.OfType<ICheckAdjust>().AsParallel().Where(i => i.IsChecked);  //勾选的记录
+                    if (checkedRows?.Count() > 0)
                     {
                         //在线程池中处理
                         var resultTemp = await Task.Run(() =>
                         {
                             ITaskResult TR = new TaskResult();
-                            foreach (var item in tempArray)
+                            foreach (var item in checkedRows)
                             {
                                 /// 已经调账并成功
                                 if (item.IsAdjust == true)
